@@ -172,7 +172,7 @@ public class Maze
     /// neighbour checks need no guard.
     /// </summary>
     public bool get_at(int x, int y) {
-        if (x < 0 || x > this.w || y < 0 || y > this.h) {
+        if (x < 0 || x >= this.h || y < 0 || y >= this.w) {
             return true;
         }
         return this.matrix[x,y];
