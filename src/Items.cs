@@ -18,6 +18,9 @@ using UnityEngine;
     void Start()
     {
         this.sounds = GameObject.FindGameObjectWithTag("AudioPlayer").GetComponent<Sounds>();
+        taserAmmo = 3;
+        firec_ammo = 3;
+        Items.activeItem = items.nothing;
     }
     /// <summary>
     /// Reschedules itself every 0.1 s and adds a radius-30 sound at the firecracker each tick. ms

@@ -3,8 +3,8 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Drives oxygen, health, breathing, heartbeat and noise radius each frame from the player's
-/// movement and the space key. Its values are static, so they carry over scene reloads unless reset
-/// elsewhere.
+/// movement and the space key. Its values are static; Start sets health, oxygen and death back for
+/// each new game.
 /// </summary>
 public class Player_Stats : MonoBehaviour
 {
@@ -89,6 +89,9 @@ public class Player_Stats : MonoBehaviour
     {
         movement = GetComponent<Movement>();
         sounds = GameObject.FindGameObjectWithTag("AudioPlayer").GetComponent<Sounds>();
+        Health = 100f;
+        Oxygen = 100f;
+        State.dead = false;
     }
 
     // Update is called once per frame
