@@ -11,14 +11,14 @@ public class MainMenu : MonoBehaviour
 	public void AdjustSensitivity(float newSensitivity)
 	{
 		sensitivity = newSensitivity;
+		PlayerPrefs.SetFloat("sensitivity", sensitivity);
 	}
 	
 	
 	// Use this for initialization
 	void Start ()
 	{
-		// Stored only here at startup, so later AdjustSensitivity changes are not written to
-		// PlayerPrefs by this code.
+		// Stored here at startup and again by AdjustSensitivity, where Movement reads it.
 		PlayerPrefs.SetFloat("sensitivity", sensitivity);
 		PlayerPrefs.Save();
 		Cursor.visible = true;

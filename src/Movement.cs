@@ -43,8 +43,8 @@ public class Movement : MonoBehaviour
 			this.walking = (moveFB != 0 || moveLR != 0);
       Vector3 movement = new Vector3(moveLR, 0, moveFB);
 
-      rX = Input.GetAxis("Mouse X");
-      rY = Input.GetAxis("Mouse Y");
+      rX = Input.GetAxis("Mouse X") * sensitivity;
+      rY = Input.GetAxis("Mouse Y") * sensitivity;
 
       // Pitch is 0..360: looking down counts up from 0 and looking up counts down from 360. With
       // viewRange 60, angles in 120..300 may only turn back down and 60..120 only back up, so
