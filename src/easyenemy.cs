@@ -118,6 +118,7 @@ public class EasyEnemy : MonoBehaviour {
 			this.x = x; this.y = y;			
 		}
 		public bool Equals(Vec vec) { return this.x == vec.x && this.y == vec.y; }
+		public override bool Equals(object o) { return o is Vec && Equals((Vec)o); }
 		public static bool operator==(Vec a ,Vec b) { return a.Equals(b); }
 		public static bool operator!=(Vec a ,Vec b) { return !(a.Equals(b)); }
 		public override int GetHashCode() {
@@ -201,7 +202,7 @@ public class EasyEnemy : MonoBehaviour {
   Dictionary<Vec, Vec> previous = new Dictionary<Vec, Vec>();
   Queue<Vec> Q = new Queue<Vec>();
   Q.Enqueue(start);
-  if (MazeGenerator.maze.get_at(start.x,start.y)) {
+  if (MazeGenerator.maze.get_at(start.y,start.x)) {
 	return null;
   }
   Vec last = new Vec(0, 0);
@@ -245,6 +246,15 @@ public class EasyEnemy : MonoBehaviour {
    }
   }
   Debug.Log(start.x + " " + start.y + "    " + last.x + " " + last.y);
+  // From the end back to the start, as DFS orders its path; null when the end was not reached.
+  this.path = found || last.Equals(end) ? new List<Vec>{end} : null;
+  if (found) {
+   this.path.Add(last);
+   while (!last.Equals(start)) {
+    last = previous[last];
+    this.path.Add(last);
+   }
+  }
   return this.path;
  }
 }
