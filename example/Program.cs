@@ -74,10 +74,13 @@ public static class Program
         GameObject player = GameObject.FindGameObjectWithTag("Player");
         if (Engine.scene != 1 || player == null) return s;
         PlayerUItext hud = Object.FindObjectsOfType<PlayerUItext>()[0];
-        return s + string.Format(" | player {0} facing {1:0} pitch {2:0} | {3} | {4} | {5} | {6} | {7} | item {8} | enemy {9}",
-            player.transform.position, player.transform.eulerAngles.y, player.transform.Find("Camera").localEulerAngles.x,
-            hud.Oxygen.text, hud.Health.text, hud.Noise.text.Replace("\n    ", ""), hud.OxygenDrop.text, hud.State.text,
-            Items.activeItem, Object.FindObjectsOfType<EasyEnemy>()[0].transform.position);
+        var shown = new[] { hud.transform, player.transform.Find("Equipment"), player.transform.Find("Camera") }
+            .SelectMany(t => new[] { "CrossHair", "MiddleDot", "Flashlight", "TaserGun", "Firecracker", "Spotlight" }.Select(t.Find))
+            .Where(t => t != null && t.gameObject.activeSelf).Select(t => t.gameObject.name);
+        return s + string.Format(" | player {0} facing {1:0} pitch {2:0} noise {3} | {4} | {5} | {6} | {7} | {8} | bars {9:0.00} {10:0.00} | item {11}, shows {12} | enemy {13}",
+            player.transform.position, player.transform.eulerAngles.y, player.transform.Find("Camera").localEulerAngles.x, player.GetComponent<Noise>().noise,
+            hud.Oxygen.text, hud.Health.text, hud.Noise.text.Replace("\n    ", ""), hud.OxygenDrop.text, hud.State.text, hud.OxygenBar.fillAmount,
+            hud.HealthBar.fillAmount, Items.activeItem, string.Join(" ", shown), Object.FindObjectsOfType<EasyEnemy>()[0].transform.position);
     }
 
     // The maze from above, a row of the grid a line: # wall, . floor, b branch, P player, E enemy, X exit.
