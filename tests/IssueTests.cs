@@ -22,6 +22,7 @@ public class NewGameTests
     {
         Game.Start("click Play", "1", "1 1", "1", "1 mouse0", "1 3", "1 mouse0");
         Game.Enemy.transform.position = Game.Player.position;
+        Player_Stats.OxygenDrop = 0;
         Game.Do("2", "click Return", "click Play", "5");
         Assert.Equal(1, UnityEngine.Engine.scene);
         Assert.Equal((100f, 100f, 3, 3), (Player_Stats.Health, Player_Stats.Oxygen, Items.taserAmmo, Items.firec_ammo));

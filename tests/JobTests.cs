@@ -197,7 +197,7 @@ public class JobTests
     public void Walking_into_a_branch_cracks_it_calls_the_enemy_and_sinks_it()
     {
         Game.Start("click Play", "1");
-        branch_sound b = Object.FindObjectsOfType<branch_sound>()[0];
+        branch_sound b = Object.FindObjectsOfType<branch_sound>().First(s => s.transform.position.y > 0);
         Vector3 at = b.transform.position;
         Game.Player.position = new Vector3(at.x, 1, at.z - 1.2f);
         string o = "";

@@ -25,7 +25,8 @@ namespace UnityEngine
             if (pending is int n)
             {
                 pending = null;
-                foreach (GameObject g in GameObject.all.Where(g => g.transform.parent == null).ToList()) g.Remove();
+                foreach (GameObject g in GameObject.all) g.removed = true;
+                GameObject.all.Clear();
                 invokes.Clear();
                 scene = n;
                 scenes[n]();
