@@ -13,8 +13,9 @@ namespace UnityEngine
 
         internal bool Overlaps(Collider o)
         {
+            Vector3 lo = min, hi = max, oLo = o.min, oHi = o.max;
             for (int i = 0; i < 3; i++)
-                if (max[i] < o.min[i] || o.max[i] < min[i]) return false;
+                if (hi[i] < oLo[i] || oHi[i] < lo[i]) return false;
             return true;
         }
     }
@@ -58,14 +59,15 @@ namespace UnityEngine
             foreach (Collider c in Object.FindObjectsOfType<Collider>().Where(c => !c.isTrigger))
             {
                 float near = float.MinValue, far = float.MaxValue;
+                Vector3 lo = c.min, hi = c.max;
                 for (int i = 0; i < 3; i++)
                 {
                     if (direction[i] == 0)
                     {
-                        if (origin[i] < c.min[i] || origin[i] > c.max[i]) far = -1;
+                        if (origin[i] < lo[i] || origin[i] > hi[i]) far = -1;
                         continue;
                     }
-                    float a = (c.min[i] - origin[i]) / direction[i], b = (c.max[i] - origin[i]) / direction[i];
+                    float a = (lo[i] - origin[i]) / direction[i], b = (hi[i] - origin[i]) / direction[i];
                     near = Mathf.Max(near, Mathf.Min(a, b));
                     far = Mathf.Min(far, Mathf.Max(a, b));
                 }
