@@ -72,12 +72,12 @@ public class EasyEnemy : MonoBehaviour {
 			this.nextPosition.z = last_heard.y;
 		}
 		// Within 1 unit on both x and z counts as arrived. Next's upper bound is exclusive, so x
-		// falls in 1..w-3.
+		// falls on cells 1..w-3, scaled to world units as the drawer lays them.
 		if (Mathf.Abs(this.nextPosition.x - transform.position.x) < 1 &&
 			Mathf.Abs(this.nextPosition.z - transform.position.z) < 1) {
-			this.nextPosition.x = rnd.Next(1, MazeGenerator.maze.w-2);
+			this.nextPosition.x = rnd.Next(1, MazeGenerator.maze.w-2) * this.cubeThickness;
 			this.nextPosition.y = 1.9f;
-			this.nextPosition.z = rnd.Next(1, MazeGenerator.maze.h-2);
+			this.nextPosition.z = rnd.Next(1, MazeGenerator.maze.h-2) * this.cubeThickness;
 		}
 
 
@@ -167,9 +167,9 @@ public class EasyEnemy : MonoBehaviour {
 		if (depth >= 7) {
 			return null;
 		}
-		// get_at takes the row (y) first. A wall cell ends the branch unless it is the end cell,
-		// which yields an empty path.
-		if (MazeGenerator.maze.get_at(vertex.y,vertex.x)) {
+		// get_at takes the row first, which the drawer lays along world x, so x is the row. A wall
+		// cell ends the branch unless it is the end cell, which yields an empty path.
+		if (MazeGenerator.maze.get_at(vertex.x,vertex.y)) {
 			if (vertex == end) {
 				return new List<Vec>();	
 			}
@@ -202,7 +202,7 @@ public class EasyEnemy : MonoBehaviour {
   Dictionary<Vec, Vec> previous = new Dictionary<Vec, Vec>();
   Queue<Vec> Q = new Queue<Vec>();
   Q.Enqueue(start);
-  if (MazeGenerator.maze.get_at(start.y,start.x)) {
+  if (MazeGenerator.maze.get_at(start.x,start.y)) {
 	return null;
   }
   Vec last = new Vec(0, 0);
@@ -231,7 +231,7 @@ public class EasyEnemy : MonoBehaviour {
     if (visited) {
      continue;
     }
-    if (MazeGenerator.maze.get_at(v.y,v.x)) {
+    if (MazeGenerator.maze.get_at(v.x,v.y)) {
      continue;
     }
     if (v.Equals(end)) {

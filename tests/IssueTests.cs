@@ -31,7 +31,9 @@ public class NewGameTests
 
 public class PathTests
 {
-    static bool Open(Vec v) => !MazeGenerator.maze.get_at(v.y, v.x);
+    // A cell is open where the drawer laid a floor, at world x and z three times the cell's x and y.
+    static HashSet<(int, int)> floors;
+    static bool Open(Vec v) => floors.Contains((v.x, v.y));
 
     static void Joins(List<Vec> path, Vec start, Vec end)
     {
@@ -44,9 +46,10 @@ public class PathTests
     [Fact]
     public void Both_searches_join_open_cells_with_open_neighbours_and_the_shortest_follows_a_corridor()
     {
-        MazeGenerator.maze = new Maze(20, 20);
-        MazeGenerator.maze.generate();
-        var enemy = new EasyEnemy();
+        Game.Start("click Play");
+        floors = UnityEngine.Object.FindObjectsOfType<UnityEngine.Collider>().Where(c => c.gameObject.name == "floor(Clone)")
+            .Select(c => ((int)c.transform.position.x / 3, (int)c.transform.position.z / 3)).ToHashSet();
+        EasyEnemy enemy = Game.Enemy;
         int found = 0;
         for (int x = 3; x < 40; x++)
             for (int y = 1; y < 40; y++)

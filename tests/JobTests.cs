@@ -126,6 +126,14 @@ public class JobTests
         Game.Near(32, 1.9f, 30, e.transform.position);
         Game.Do("20");
         Assert.True(e.transform.position.x > 32);
+        // Heard where it stands, it has arrived and wanders to cells on every side of the maze's middle.
+        for (int i = 0; i < 60 && e.transform.position.x <= 60 && e.transform.position.z <= 60; i++)
+        {
+            e.transform.position = new Vector3(60, 1.9f, 60);
+            SoundTracker.tracker.add_sound(60, 60, 1);
+            Game.Do("1");
+        }
+        Assert.True(e.transform.position.x > 60 || e.transform.position.z > 60);
         e.transform.position = Game.Player.position + new Vector3(1.5f, 0.9f, 0);
         Game.Do("2");
         Assert.Equal(2, Engine.scene);
