@@ -72,12 +72,10 @@ public class EasyEnemy : MonoBehaviour {
 			this.nextPosition.z = last_heard.y;
 		}
 		// Within 1 unit on both x and z counts as arrived. Next's upper bound is exclusive, so x
-		// falls on cells 1..w-3, scaled to world units as the drawer lays them.
+		// falls on cells 1..w-3, placed in world units as the drawer lays them.
 		if (Mathf.Abs(this.nextPosition.x - transform.position.x) < 1 &&
 			Mathf.Abs(this.nextPosition.z - transform.position.z) < 1) {
-			this.nextPosition.x = rnd.Next(1, MazeGenerator.maze.w-2) * this.cubeThickness;
-			this.nextPosition.y = 1.9f;
-			this.nextPosition.z = rnd.Next(1, MazeGenerator.maze.h-2) * this.cubeThickness;
+			this.nextPosition = GridToPosition(new Vec(rnd.Next(1, MazeGenerator.maze.w-2), rnd.Next(1, MazeGenerator.maze.h-2)));
 		}
 
 
