@@ -100,14 +100,14 @@ public class EasyEnemy : MonoBehaviour {
 		if (last_heard.x != -1 && last_heard.y != -1) {
 			this.lastHeardPosition = last_heard;
 		}
-		transform.LookAt(V3toV2(lastHeardPosition));
+		transform.LookAt(V2toV3(lastHeardPosition));
 		this.transform.position = Vector3.MoveTowards(
 			this.transform.position, 
-			V3toV2(lastHeardPosition), 
+			V2toV3(lastHeardPosition), 
 			directed_speed);
 	}
 
-	private Vector3 V3toV2(Vector2 v) {
+	private Vector3 V2toV3(Vector2 v) {
 		return new Vector3(v.x, 1.9f, v.y);
 	}
 	public class Vec {
