@@ -49,11 +49,11 @@ public class Movement : MonoBehaviour
       // Pitch is 0..360: looking down counts up from 0 and looking up counts down from 360. With
       // viewRange 60, angles in 120..300 may only turn back down and 60..120 only back up, so
       // pitch stays within 60° either way.
-      float z = camera.transform.localEulerAngles.x;
-      if ((360 - viewRange*2)/2 <= z && z <= (360 - viewRange)) {
+      float pitch = camera.transform.localEulerAngles.x;
+      if ((360 - viewRange*2)/2 <= pitch && pitch <= (360 - viewRange)) {
         if (rY < 0) {camera.transform.Rotate(-rY, 0, 0);}
       }
-      else if (viewRange <= z && z <= (360 - viewRange*2)/2) {
+      else if (viewRange <= pitch && pitch <= (360 - viewRange*2)/2) {
         if (rY > 0) {camera.transform.Rotate(-rY, 0, 0);}
       }
       else {
@@ -62,7 +62,7 @@ public class Movement : MonoBehaviour
 
       // With viewRange 60, a pitch ending inside 65..250 counts as a broken neck. It triggers
       // once.
-      if (viewRange+5 <= z && z <= (360 - viewRange*2)+10 && !dead) {
+      if (viewRange+5 <= pitch && pitch <= (360 - viewRange*2)+10 && !dead) {
        this.sounds.neckbreak();
        dead = true;
       }
