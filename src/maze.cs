@@ -138,8 +138,8 @@ public class Maze
         // Opens 4x4 areas on every other block with a 40% chance each. With h 41, rows = 39/4 = 9.
         // Block row 8 clears indices 34..37, inside the interior limit of 39.
         int block_size = 4;
-        int rows = (int) ((this.h-2)/block_size);
-        int cols = (int) ((this.w-2)/block_size);
+        int rows = (this.h-2)/block_size;
+        int cols = (this.w-2)/block_size;
 
         for (int row = 0; row < rows; row += 2) {
             for (int col = 0; col < cols; col += 2) {
