@@ -91,7 +91,7 @@ public class MazeDrawer : MonoBehaviour
                         p[0] += (float) rnd.NextDouble() * 3 - 1.5f;
                         p[1] = 0.65f;
                         p[2] += ((float) rnd.NextDouble() * 3 - 1.5f);
-                        GameObject b = (GameObject) Instantiate(this.branch, p,Quaternion.Euler(new Vector3(0,(float) rnd.Next(0, 180), 0)));
+                        Instantiate(this.branch, p,Quaternion.Euler(new Vector3(0,rnd.Next(0, 180), 0)));
                     }
                 }
             }
