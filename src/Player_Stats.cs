@@ -52,16 +52,15 @@ public class Player_Stats : MonoBehaviour
 
     public static bool inhaling = false;
 	public static bool exhaling = false;
-	private float inc_ox_per_ms = 12;
-	private float dec_ox_per_ms = 7;
+	private float inc_ox_per_tick = 12;
+	private float dec_ox_per_tick = 7;
 
     private float max_inhale;
     private float min_exhale;
 	private bool inhale_pending = false;
 
 	/// <summary>
-	/// Oxygen and health change only once per 250 ms tick, not per frame, so the per_ms names are
-	/// really amounts per tick.
+	/// Oxygen and health change only once per 250 ms tick, not per frame.
 	/// </summary>
 	private float decrease_every = 250f;
 	private float last_decrease;
@@ -159,10 +158,10 @@ public class Player_Stats : MonoBehaviour
             // per tick.
             Oxygen -= OxygenDrop;
             if (inhaling) {
-                Oxygen += inc_ox_per_ms;
+                Oxygen += inc_ox_per_tick;
             }
             if (exhaling) {
-                Oxygen -= dec_ox_per_ms;
+                Oxygen -= dec_ox_per_tick;
             }
 
             // Under certain levels of oxygen, player will start losing health
