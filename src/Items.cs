@@ -46,10 +46,9 @@ using UnityEngine;
       // Aims 0.3 above the camera's forward direction. The firecracker spawns 2 units along that
       // direction so it starts ahead of the player.
       Vector3 bulletDirection = GameObject.FindGameObjectWithTag("FPScam").transform.forward + new Vector3(0,0.3f, 0); 
-      Vector3 mypos = this.transform.position;
       this.fc = (GameObject) Instantiate(
           this.firec, 
-          mypos+bulletDirection*2, 
+          this.transform.position+bulletDirection*2, 
           transform.rotation);
       this.fc.GetComponent<Rigidbody>().AddForce(bulletDirection*1000);
       this.sounds.firecrack();
